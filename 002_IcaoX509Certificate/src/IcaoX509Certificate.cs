@@ -267,6 +267,9 @@ namespace IcaoX509Certificate
 				// Get the SubjectPublicKeyInfo
 				m_SubjectPublicKeyInfo = TBSObject.SubjectPublicKeyInfo;
 
+				// Get the Modulus and the PublicExp of an RSA subject key
+				parseSubjectPublicKey();
+
 
 				///////////////////////////////////////////////////////////////////////
 				// Get The Certificate Signature Algorithm
@@ -381,7 +384,7 @@ namespace IcaoX509Certificate
 				byte[] sha512WithRSAEncryption= {(byte) 0x2a,(byte) 0x86,(byte) 0x48,(byte) 0x86,(byte) 0xF7,(byte) 0x0d,0x01,0x01,0x0d};
 				byte[] sha224WithRSAEncryption= {(byte) 0x2a,(byte) 0x86,(byte) 0x48,(byte) 0x86,(byte) 0xF7,(byte) 0x0d,0x01,0x01,0x0e};
 				byte[] rsassaPss= {(byte) 0x2a,(byte) 0x86,(byte) 0x48,(byte) 0x86,(byte) 0xF7,(byte) 0x0d,0x01,0x01,0x0a}; 
-				byte[] sha1WithDSA_Signature= {0x2a,(byte) 0x86,(byte) 0x48,(byte) 0x8e,0x38,0x04,0x03}; 
+				byte[] sha1WithDSA_Signature= {0x2a,(byte) 0x86,(byte) 0x48,(byte) 0xce,0x38,0x04,0x03}; 
 				byte[] ECDSA = {0x2a,(byte) 0x86,(byte) 0x48,(byte) 0xce,0x3d,0x04,0x01}; 
 
 				// To compare
@@ -664,6 +667,72 @@ namespace IcaoX509Certificate
 		}	
 
 		
+		///////////////////////////////////////////////////////////////////////////////
+		// Returns the header size of the element at OffSet, and its content length
+		private static int headerLength(byte[] Data, int OffSet, out int Length)
+		{
+			// Length (SHORT FORM)
+			if (Data[OffSet+1] < 0x80)
+			{
+				Length = (int)Data[OffSet+1];
+				return (2);
+			}
+
+			// Length (LONG FORM)
+			if (Data[OffSet+1] == 0x81)
+			{
+				Length = (int)Data[OffSet+2];
+				return (3);
+			}
+
+			if (Data[OffSet+1] == 0x82)
+			{
+				Length = 256*Data[OffSet+2]+Data[OffSet+3];
+				return (4);
+			}
+
+			throw new FormatException();
+		}
+
+
+		///////////////////////////////////////////////////////////////////////////////
+		// Reads the subjectPublicKey BIT STRING that follows the AlgorithmIdentifier
+		// inside SubjectPublicKeyInfo; a key that is not RSA leaves both null
+		private void parseSubjectPublicKey()
+		{
+			int Length;
+
+			try
+			{
+				// Step over the SubjectPublicKeyInfo header and the whole AlgorithmIdentifier
+				int OffSet = headerLength(m_SubjectPublicKeyInfo, 0, out Length);
+				OffSet += headerLength(m_SubjectPublicKeyInfo, OffSet, out Length) + Length;
+
+				byte[] BitStringRawData = new Byte[m_SubjectPublicKeyInfo.Length-OffSet];
+				Array.Copy(m_SubjectPublicKeyInfo, OffSet, BitStringRawData, 0, BitStringRawData.Length);
+
+				BitStringObject BSObject = new BitStringObject(BitStringRawData);
+				if (BSObject.parseObj()!=0)
+					return;
+
+				// Drop the unused-bits byte: the rest is the RSAPublicKey
+				byte[] KeyRawData = new Byte[BSObject.BitString.Length-1];
+				Array.Copy(BSObject.BitString, 1, KeyRawData, 0, KeyRawData.Length);
+
+				SubjectPublicKey KeyObject = new SubjectPublicKey(KeyRawData);
+				if (KeyObject.parseObj()!=0)
+					return;
+
+				m_Modulus = KeyObject.Modulus;
+				m_PubExp = KeyObject.PublicExponent;
+			}
+
+			catch
+			{
+			}
+		}
+
+
 		///////////////////////////////////////////////////////////////////////////////
 		// Verify the ICAO certificate signature using the CA Certificate
 		public bool verifySign(byte[] CAModulus, byte[] CAPuExp)
