@@ -57,7 +57,7 @@ namespace Security.Tests
 		public void ParseReadsTheSubjectRsaKey()
 		{
 			ICAOCertificate Issuer = Parsed("ca");
-			RSAParameters Key = ((RSA)new X509Certificate2(Der("ca")).PublicKey.Key).ExportParameters(false);
+			RSAParameters Key = new X509Certificate2(Der("ca")).GetRSAPublicKey().ExportParameters(false);
 
 			Assert.Equal(257, Issuer.Modulus.Length);
 			Assert.Equal(0, Issuer.Modulus[0]);
