@@ -53,4 +53,17 @@ namespace TimbroDigitale.My {
             }
         }
     }
+    
+    [global::Microsoft.VisualBasic.HideModuleNameAttribute()]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal static class MySettingsProperty {
+        
+        [global::System.ComponentModel.Design.HelpKeywordAttribute("My.Settings")]
+        internal static global::TimbroDigitale.My.MySettings Settings {
+            get {
+                return global::TimbroDigitale.My.MySettings.Default;
+            }
+        }
+    }
 }
