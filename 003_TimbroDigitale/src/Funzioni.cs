@@ -154,10 +154,10 @@ namespace TimbroDigitale
 		{
 			byte[] bytes = System.IO.File.ReadAllBytes(path);
 			Image ret;
-			// Loading from a memory copy leaves the file unlocked; the stream is disposed right
-			// away, which GDI+ may later need for some formats.
-			using (MemoryStream ms = new MemoryStream(bytes))
-				ret = Image.FromStream(ms);
+			// Loading from a memory copy leaves the file unlocked; the stream stays open for the
+			// image's lifetime, as GDI+ may read it again when the image is saved or drawn.
+			MemoryStream ms = new MemoryStream(bytes);
+			ret = Image.FromStream(ms);
 			return ret;
 		}
 
