@@ -78,7 +78,7 @@ namespace IcaoX509Certificate
 						{
 							// A two-byte length is big-endian. For example, 0x01 0x04 gives
 							// 256*1+4 = 260 content bytes.
-							arraylength = 256*(int)m_ObjRawData[2]+m_ObjRawData[3];
+							arraylength = 256*m_ObjRawData[2]+m_ObjRawData[3];
 							m_BitString = new Byte[arraylength];
 					
 							for (int i=0; i<arraylength; i++)
@@ -209,7 +209,7 @@ namespace IcaoX509Certificate
 				// This is the TB Certificate
 				if (m_ObjRawData[OffSet+1] < 0x80) 
 				{
-					arrayLength = (int)m_ObjRawData[OffSet+1]+ 2;
+					arrayLength = m_ObjRawData[OffSet+1]+ 2;
 					// TempOffSet now points just past the TBS, at the signatureAlgorithm SEQUENCE.
 					TempOffSet = OffSet+arrayLength;
 					m_TBSCertificate = new Byte[arrayLength];
@@ -223,7 +223,7 @@ namespace IcaoX509Certificate
 				{
 					if (m_ObjRawData[OffSet+1] == 0x81) 
 					{
-						arrayLength = (int)m_ObjRawData[OffSet+2] + 3;
+						arrayLength = m_ObjRawData[OffSet+2] + 3;
 						TempOffSet = OffSet+arrayLength;
 						m_TBSCertificate = new Byte[arrayLength];
 
@@ -285,9 +285,9 @@ namespace IcaoX509Certificate
 				// Length (SHORT FORM)
 				if (m_ObjRawData[TempOffSet+1] < 0x80) 
 				{
-					lengthData = (int)m_ObjRawData[TempOffSet+1];
+					lengthData = m_ObjRawData[TempOffSet+1];
 					StartOID = TempOffSet+2;
-					PositionAtEnd = (int)m_ObjRawData[TempOffSet+1]+ 2+TempOffSet;
+					PositionAtEnd = m_ObjRawData[TempOffSet+1]+ 2+TempOffSet;
 					// OffSet2 is where the signatureValue BIT STRING begins, right after the
 					// AlgorithmIdentifier.
 					OffSet2 = PositionAtEnd;
@@ -299,9 +299,9 @@ namespace IcaoX509Certificate
 					// Lenght F 2 byte
 					if (m_ObjRawData[TempOffSet+1]==0x81) 
 					{
-						lengthData = (int)m_ObjRawData[TempOffSet+2];
+						lengthData = m_ObjRawData[TempOffSet+2];
 						StartOID = TempOffSet+3;
-						PositionAtEnd = (int)m_ObjRawData[TempOffSet+2]+3+TempOffSet;
+						PositionAtEnd = m_ObjRawData[TempOffSet+2]+3+TempOffSet;
 						OffSet2 = PositionAtEnd;
 					}
 						
@@ -330,7 +330,7 @@ namespace IcaoX509Certificate
 				// Length (SHORT FORM)
 				if (m_ObjRawData[StartOID+1] <= 0x7F)
 				{
-					OIDLength = (int)m_ObjRawData[StartOID+1];
+					OIDLength = m_ObjRawData[StartOID+1];
 					ParamsOffSet = StartOID+2+OIDLength;
 					// ParamsLength is whatever follows the OID inside the AlgorithmIdentifier. For
 					// example, with lengthData 13 and a 9-byte OID in short form, 13-2-9 = 2,
@@ -347,7 +347,7 @@ namespace IcaoX509Certificate
 				{
 					if (m_ObjRawData[StartOID+1] == 0x81)
 					{
-						OIDLength = (int)m_ObjRawData[StartOID+2];
+						OIDLength = m_ObjRawData[StartOID+2];
 						ParamsOffSet = StartOID+3+OIDLength;
 						ParamsLength = lengthData-3-OIDLength;
 						OID = new Byte[OIDLength];
@@ -376,16 +376,16 @@ namespace IcaoX509Certificate
 
 
 				// Check for algorithms
-				byte[] sha1WithRSAEncryption= {(byte) 0x2a,(byte) 0x86,(byte) 0x48,(byte) 0x86,(byte) 0xF7,(byte) 0x0d,0x01,0x01,0x05}; 
+				byte[] sha1WithRSAEncryption= {0x2a,0x86,0x48,0x86,0xF7,0x0d,0x01,0x01,0x05}; 
 				// The RSA OIDs are 9 bytes long, while the DSA and ECDSA OIDs are 7. Each check
 				// compares lengths first, so the byte loop never indexes past the shorter array.
-				byte[] sha256WithRSAEncryption= {(byte) 0x2a,(byte) 0x86,(byte) 0x48,(byte) 0x86,(byte) 0xF7,(byte) 0x0d,0x01,0x01,0x0b};
-				byte[] sha384WithRSAEncryption= {(byte) 0x2a,(byte) 0x86,(byte) 0x48,(byte) 0x86,(byte) 0xF7,(byte) 0x0d,0x01,0x01,0x0c};
-				byte[] sha512WithRSAEncryption= {(byte) 0x2a,(byte) 0x86,(byte) 0x48,(byte) 0x86,(byte) 0xF7,(byte) 0x0d,0x01,0x01,0x0d};
-				byte[] sha224WithRSAEncryption= {(byte) 0x2a,(byte) 0x86,(byte) 0x48,(byte) 0x86,(byte) 0xF7,(byte) 0x0d,0x01,0x01,0x0e};
-				byte[] rsassaPss= {(byte) 0x2a,(byte) 0x86,(byte) 0x48,(byte) 0x86,(byte) 0xF7,(byte) 0x0d,0x01,0x01,0x0a}; 
-				byte[] sha1WithDSA_Signature= {0x2a,(byte) 0x86,(byte) 0x48,(byte) 0xce,0x38,0x04,0x03}; 
-				byte[] ECDSA = {0x2a,(byte) 0x86,(byte) 0x48,(byte) 0xce,0x3d,0x04,0x01}; 
+				byte[] sha256WithRSAEncryption= {0x2a,0x86,0x48,0x86,0xF7,0x0d,0x01,0x01,0x0b};
+				byte[] sha384WithRSAEncryption= {0x2a,0x86,0x48,0x86,0xF7,0x0d,0x01,0x01,0x0c};
+				byte[] sha512WithRSAEncryption= {0x2a,0x86,0x48,0x86,0xF7,0x0d,0x01,0x01,0x0d};
+				byte[] sha224WithRSAEncryption= {0x2a,0x86,0x48,0x86,0xF7,0x0d,0x01,0x01,0x0e};
+				byte[] rsassaPss= {0x2a,0x86,0x48,0x86,0xF7,0x0d,0x01,0x01,0x0a}; 
+				byte[] sha1WithDSA_Signature= {0x2a,0x86,0x48,0xce,0x38,0x04,0x03}; 
+				byte[] ECDSA = {0x2a,0x86,0x48,0xce,0x3d,0x04,0x01}; 
 
 				// To compare
 				bool ok;
@@ -607,14 +607,14 @@ namespace IcaoX509Certificate
 				// Length (SHORT FORM)
 				arrayLength = 0;
 				if (m_ObjRawData[OffSet2+1] < 0x80) 
-					arrayLength = (int)m_ObjRawData[OffSet2+1] + 2;
+					arrayLength = m_ObjRawData[OffSet2+1] + 2;
 
 				// Length (LONG FORM)
 				else
 				{
 					// Lenght F 2 byte
 					if (m_ObjRawData[OffSet2+1] == 0x81) 
-						arrayLength = (int)m_ObjRawData[OffSet2+2] + 3;
+						arrayLength = m_ObjRawData[OffSet2+2] + 3;
 
 					if (m_ObjRawData[OffSet2+1] == 0x82) 
 						arrayLength = 256*m_ObjRawData[OffSet2+2] + m_ObjRawData[OffSet2+3] + 4;
@@ -674,14 +674,14 @@ namespace IcaoX509Certificate
 			// Length (SHORT FORM)
 			if (Data[OffSet+1] < 0x80)
 			{
-				Length = (int)Data[OffSet+1];
+				Length = Data[OffSet+1];
 				return (2);
 			}
 
 			// Length (LONG FORM)
 			if (Data[OffSet+1] == 0x81)
 			{
-				Length = (int)Data[OffSet+2];
+				Length = Data[OffSet+2];
 				return (3);
 			}
 
@@ -870,7 +870,7 @@ namespace IcaoX509Certificate
 
 				if (m_ObjRawData[OffSet+1] < 0x80) 
 				{
-					arrayLength = (int)m_ObjRawData[OffSet+1];
+					arrayLength = m_ObjRawData[OffSet+1];
 					// OffSet2 lands on the exponent's INTEGER tag. For example, with OffSet 4 and
 					// a short-form modulus of 65 bytes, 4+1+65+1 = 71.
 					OffSet2 = OffSet+1+arrayLength+1;
@@ -889,7 +889,7 @@ namespace IcaoX509Certificate
 					// Lenght F 2 byte
 					if (m_ObjRawData[OffSet+1] == 0x81) 
 					{
-						arrayLength = (int)m_ObjRawData[OffSet+2];
+						arrayLength = m_ObjRawData[OffSet+2];
 						OffSet2 = OffSet+2+arrayLength+1;
 						m_Modulus = new Byte[arrayLength];
 
@@ -923,7 +923,7 @@ namespace IcaoX509Certificate
 
 				if (m_ObjRawData[OffSet2+1] < 0x80) 
 				{
-					arrayLength = (int)m_ObjRawData[OffSet2+1];
+					arrayLength = m_ObjRawData[OffSet2+1];
 					m_PubExponent = new Byte[arrayLength];
 
 					for (int i=0; i<arrayLength; i++)
@@ -937,7 +937,7 @@ namespace IcaoX509Certificate
 					// Lenght F 2 byte
 					if (m_ObjRawData[OffSet2+1] == 0x81) 
 					{
-						arrayLength = (int)m_ObjRawData[OffSet2+2];
+						arrayLength = m_ObjRawData[OffSet2+2];
 						m_PubExponent = new Byte[arrayLength];
 
 						for (int i=0; i<arrayLength; i++)
@@ -1066,7 +1066,7 @@ namespace IcaoX509Certificate
 
 				if (m_ObjRawData[OffSet+1] < 0x80) 
 				{
-					arrayLength = (int)m_ObjRawData[OffSet+1]+ 2;
+					arrayLength = m_ObjRawData[OffSet+1]+ 2;
 					// OffSet2 skips the whole version element and lands on the serialNumber
 					// INTEGER.
 					OffSet2 = OffSet+arrayLength;
@@ -1078,7 +1078,7 @@ namespace IcaoX509Certificate
 					// Lenght F 2 byte
 					if (m_ObjRawData[OffSet+1] == 0x81) 
 					{
-						arrayLength = (int)m_ObjRawData[OffSet+2]+3;
+						arrayLength = m_ObjRawData[OffSet+2]+3;
 						OffSet2 = OffSet+arrayLength;
 					}
 						
@@ -1109,7 +1109,7 @@ namespace IcaoX509Certificate
 
 				if (m_ObjRawData[OffSet2+1] < 0x80) 
 				{
-					arrayLength = (int)m_ObjRawData[OffSet2+1]+ 2;
+					arrayLength = m_ObjRawData[OffSet2+1]+ 2;
 					// Serial keeps the full INTEGER element with its header, while RawSerial holds
 					// only the content bytes.
 					Serial = new Byte[arrayLength];
@@ -1133,7 +1133,7 @@ namespace IcaoX509Certificate
 					// Lenght F 2 byte
 					if (m_ObjRawData[OffSet2+1] == 0x81) 
 					{
-						arrayLength = (int)m_ObjRawData[OffSet2+2]+ 3;
+						arrayLength = m_ObjRawData[OffSet2+2]+ 3;
 						Serial = new Byte[arrayLength];
 
 						for (int i=0; i<arrayLength; i++)
@@ -1184,7 +1184,7 @@ namespace IcaoX509Certificate
 
 				if (m_ObjRawData[OffSet3+1] < 0x80) 
 				{
-					arrayLength = (int)m_ObjRawData[OffSet3+1]+ 2;
+					arrayLength = m_ObjRawData[OffSet3+1]+ 2;
 					// OffSet4 now points at the issuer Name SEQUENCE.
 					OffSet4 = OffSet3+arrayLength;
 				}
@@ -1195,7 +1195,7 @@ namespace IcaoX509Certificate
 					// Lenght F 2 byte
 					if (m_ObjRawData[OffSet3+1] == 0x81) 
 					{
-						arrayLength = (int)m_ObjRawData[OffSet3+2]+3;
+						arrayLength = m_ObjRawData[OffSet3+2]+3;
 						OffSet4 = OffSet3+arrayLength;
 					}
 						
@@ -1221,7 +1221,7 @@ namespace IcaoX509Certificate
 
 				if (m_ObjRawData[OffSet4+1] < 0x80) 
 				{
-					arrayLength = (int)m_ObjRawData[OffSet4+1]+ 2;
+					arrayLength = m_ObjRawData[OffSet4+1]+ 2;
 					// OffSet5 points at the validity element. Its tag is not checked, and only its
 					// length is used to skip it.
 					OffSet5 = OffSet4+arrayLength;
@@ -1233,7 +1233,7 @@ namespace IcaoX509Certificate
 					// Lenght F 2 byte
 					if (m_ObjRawData[OffSet4+1] == 0x81) 
 					{
-						arrayLength = (int)m_ObjRawData[OffSet4+2]+3;
+						arrayLength = m_ObjRawData[OffSet4+2]+3;
 						OffSet5 = OffSet4+arrayLength;
 					}
 						
@@ -1274,7 +1274,7 @@ namespace IcaoX509Certificate
 				// Length (SHORT FORM)
 				if (m_ObjRawData[OffSet5+1] < 0x80) 
 				{
-					ArrayLen  = (int)m_ObjRawData[OffSet5+1];
+					ArrayLen  = m_ObjRawData[OffSet5+1];
 					// NextOffSet points at the subject Name, which is skipped without checking its
 					// tag.
 					NextOffSet= OffSet5+2+ArrayLen;
@@ -1286,7 +1286,7 @@ namespace IcaoX509Certificate
 					// Lenght F 2 byte
 					if (m_ObjRawData[OffSet5+1] == 0x81) 
 					{
-						ArrayLen  = (int)m_ObjRawData[OffSet5+2];
+						ArrayLen  = m_ObjRawData[OffSet5+2];
 						NextOffSet= OffSet5+3+ArrayLen;
 					}
 						
@@ -1310,7 +1310,7 @@ namespace IcaoX509Certificate
 				// Length (SHORT FORM)
 				if (m_ObjRawData[NextOffSet+1] < 0x80) 
 				{
-					ArrayLen2  = (int)m_ObjRawData[NextOffSet+1];
+					ArrayLen2  = m_ObjRawData[NextOffSet+1];
 					// NextOffSet2 points at subjectPublicKeyInfo, which must be a SEQUENCE.
 					NextOffSet2= NextOffSet+2+ArrayLen2;
 				}
@@ -1321,7 +1321,7 @@ namespace IcaoX509Certificate
 					// Lenght F 2 byte
 					if (m_ObjRawData[NextOffSet+1] == 0x81) 
 					{
-						ArrayLen2  = (int)m_ObjRawData[NextOffSet+2];
+						ArrayLen2  = m_ObjRawData[NextOffSet+2];
 						NextOffSet2= NextOffSet+3+ArrayLen2;
 					}
 						
@@ -1346,7 +1346,7 @@ namespace IcaoX509Certificate
 
 				if (m_ObjRawData[NextOffSet2+1] <=0x7F)
 				{
-					PC = (int)m_ObjRawData[NextOffSet2+1];
+					PC = m_ObjRawData[NextOffSet2+1];
 					// The key info is copied with its header, 2, 3 or 4 bytes depending on the
 					// length form.
 					m_SubjectPublicKeyInfo = new byte[2+PC];
@@ -1359,7 +1359,7 @@ namespace IcaoX509Certificate
 				{
 					if (m_ObjRawData[NextOffSet2+1] == 0x81)
 					{
-						PC = (int)m_ObjRawData[NextOffSet2+2];
+						PC = m_ObjRawData[NextOffSet2+2];
 						m_SubjectPublicKeyInfo = new byte[3+PC];
 
 						for (int i=0; i<(3+PC); i++)
@@ -1462,7 +1462,7 @@ namespace IcaoX509Certificate
 			// i is an int compared with the long length, so every valid array index can be
 			// reached.
 			for (i=0; i < length; i++)
-				retValue.Append(byte2String((byte)charArray[i]));
+				retValue.Append(byte2String(charArray[i]));
 
 			return retValue.ToString();
 		}
