@@ -68,15 +68,12 @@ namespace TimbroDigitale
 			string appoggio;
 
 			i = 0;
-			{
-				var m_ctr = Conversions.ToLong(Strings.Len(Stringa));
-				// Steps two characters at a time from 1, as Mid is 1-based; vector must already
-				// hold Len/2 bytes.
-				for (long v_ctr = 1L; v_ctr <= m_ctr; v_ctr = checked(v_ctr + 2L)) {
-					appoggio = Conversions.ToString(Strings.ChrW(Conversions.ToInteger("&H" + Strings.Mid(Stringa, checked((int)v_ctr), 2))));
-					vector[i] = checked((byte)Strings.AscW(appoggio));
-					i++;
-				}
+			// Steps two characters at a time from 1, as Mid is 1-based; vector must already
+			// hold Len/2 bytes.
+			for (int position = 1; position <= Strings.Len(Stringa); position += 2) {
+				appoggio = Conversions.ToString(Strings.ChrW(Conversions.ToInteger("&H" + Strings.Mid(Stringa, position, 2))));
+				vector[i] = checked((byte)Strings.AscW(appoggio));
+				i++;
 			}
 			// Number of bytes written, reported back to the caller.
 			lvector = i;
@@ -96,14 +93,14 @@ namespace TimbroDigitale
 		{
 			// One byte per two hex digits; an odd length makes str[i + 1] read past the end and
 			// throw.
-			byte[] bytes = new byte[(str.Length >> 1) - 1 + 1];
+			byte[] bytes = new byte[str.Length >> 1];
 
 			int i = 0;
 			while (i < str.Length) {
 				int hi = hexDigits.IndexOf(char.ToUpperInvariant(str[i]));
 				int lo = hexDigits.IndexOf(char.ToUpperInvariant(str[i + 1]));
 				if (hi == -1 || lo == -1)
-					throw new ArgumentException("The string contains an invalid digit.", "s");
+					throw new ArgumentException("The string contains an invalid digit.", "str");
 				bytes[i >> 1] = (byte)((hi << 4) | lo);
 				i += 2;
 			}
@@ -112,26 +109,24 @@ namespace TimbroDigitale
 
 		public static long Bytes_To_Address(byte[] bytes_Input)
 		{
-			long bytes_To_Address;
-			long j;
+			int j;
 
 			var sb = new StringBuilder(bytes_Input.Length * 2);
 
 			// Reads bytes 3 down to 0, so byte 0 is the low byte: {0x01,0x02,0x03,0x04} gives
 			// "04030201" = 67305985. Needs at least four bytes; any beyond index 3 are ignored.
-			for (j = 3L; j >= 0L; j -= 1L) {
+			for (j = 3; j >= 0; j--) {
 				// Conversion.Hex gives no leading zero, so values up to 15 get one to keep two
 				// digits per byte.
-				if (bytes_Input[Convert.ToInt32(j)] <= 15) {
+				if (bytes_Input[j] <= 15) {
 					sb.Append(0);
-					sb.Append(Conversion.Hex(bytes_Input[Convert.ToInt32(j)]));
+					sb.Append(Conversion.Hex(bytes_Input[j]));
 				} else {
-					sb.Append(Conversion.Hex(bytes_Input[Convert.ToInt32(j)]));
+					sb.Append(Conversion.Hex(bytes_Input[j]));
 				}
 			}
 
-			bytes_To_Address = Convert.ToInt64(sb.ToString(), 16);
-			return bytes_To_Address;
+			return Convert.ToInt64(sb.ToString(), 16);
 		}
 
 		public static byte[] RemovePaddingRSA(string str)
@@ -144,21 +139,19 @@ namespace TimbroDigitale
 			while (bytes[i] == 0)
 				i++;
 
-			var temp2 = new byte[bytes.Length - i - 1 + 1];
-			Array.Copy(bytes, i, temp2, 0, temp2.Length);
+			var unpadded = new byte[bytes.Length - i];
+			Array.Copy(bytes, i, unpadded, 0, unpadded.Length);
 
-			return temp2;
+			return unpadded;
 		}
 
 		public static Image SafeImageFromFile(string path)
 		{
 			byte[] bytes = System.IO.File.ReadAllBytes(path);
-			Image ret;
 			// Loading from a memory copy leaves the file unlocked; the stream stays open for the
 			// image's lifetime, as GDI+ may read it again when the image is saved or drawn.
 			MemoryStream ms = new MemoryStream(bytes);
-			ret = Image.FromStream(ms);
-			return ret;
+			return Image.FromStream(ms);
 		}
 
 	}
