@@ -19,12 +19,11 @@ namespace RSA
 	        BigInteger m1 = new BigInteger(msg, 16);
             BigInteger result = m1.modPow(d, N);
             String resultStr = result.ToHexString();
-            string result2 = resultStr;
-            if (resultStr.Length < (N.ToHexString()).Length)
+            if (resultStr.Length < N.ToHexString().Length)
             {
-                result2 = resultStr.PadLeft((N.ToHexString()).Length, '0');
+                resultStr = resultStr.PadLeft(N.ToHexString().Length, '0');
             }
-            return result2;
+            return resultStr;
 	    }
 
 	    //Returns the message to the power of the public exponent.
@@ -32,12 +31,11 @@ namespace RSA
 	        BigInteger m1 = new BigInteger(msg, 16);
             BigInteger result = m1.modPow(e, N);
             String resultStr = result.ToHexString();
-            string result2 = resultStr;
-            if (resultStr.Length < (N.ToHexString()).Length)
+            if (resultStr.Length < N.ToHexString().Length)
             {
-                result2 = resultStr.PadLeft((N.ToHexString()).Length, '0');
+                resultStr = resultStr.PadLeft(N.ToHexString().Length, '0');
             }
-            return result2;
+            return resultStr;
 	    }
     }
 }
